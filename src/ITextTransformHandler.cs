@@ -1,0 +1,7 @@
+namespace GooeyNotes
+{
+    public interface ITextTransformHandler
+    {
+        void TabSelection();
+    }
+}
