@@ -1,0 +1,84 @@
+using GooeyNotes.Models;
+using GooeyNotes.Services;
+using GooeyNotes.Views;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace GooeyNotes
+{
+    /// <summary>
+    /// Joins one note's window to its model and to the collection of notes that is saved.
+    /// </summary>
+    public class NoteController : INoteCommandHandler
+    {
+        private readonly NoteModel _model;
+        private readonly List<NoteModel> _notes;
+        private readonly INoteContainer _note;
+
+        public NoteController(NoteModel model, List<NoteModel> notes)
+        {
+            _model = model;
+            _notes = notes;
+
+            var note = new NoteForm();
+            note.Bounds = model.Bounds;
+            note.TextBox.Text = model.Text;
+            note.TextFont = model.FontInfo.ToFont();
+            note.Opacity = model.Opacity;
+            note.ColorScheme = CreateColorScheme(model.ColorScheme);
+            note.CommandHandler = this;
+            note.FormClosed += Note_FormClosed;
+            _note = note;
+        }
+
+        public void Open()
+        {
+            _note.Show();
+            _note.BringToFront();
+        }
+
+        public void OnShowStyleSettings()
+        {
+        }
+
+        public void OnModified()
+        {
+            _model.Text = _note.TextBox.Text;
+            _model.Bounds = _note.Bounds;
+            NoteService.SaveNotes(_notes);
+        }
+
+        public void OnClosing()
+        {
+            _model.IsOpen = false;
+            NoteService.SaveNotes(_notes);
+            _note.Close();
+        }
+
+        public void OnDelete()
+        {
+            _notes.Remove(_model);
+            NoteService.SaveNotes(_notes);
+            _note.Close();
+        }
+
+        public void OnDuplicate()
+        {
+        }
+
+        private static ColorSchemeModel CreateColorScheme(int nColorScheme)
+        {
+            return new ColorSchemeModel(ColorSchemeService.NoteColors[nColorScheme], ColorSchemeService.TextColors[nColorScheme]);
+        }
+
+        // The program ends when its last note closes
+        private static void Note_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (!Application.OpenForms.OfType<NoteForm>().Any())
+            {
+                Application.ExitThread();
+            }
+        }
+    }
+}
