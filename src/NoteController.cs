@@ -2,6 +2,7 @@ using GooeyNotes.Models;
 using GooeyNotes.Services;
 using GooeyNotes.Views;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -65,6 +66,17 @@ namespace GooeyNotes
 
         public void OnDuplicate()
         {
+            var copy = new NoteModel
+            {
+                Text = _model.Text,
+                ColorScheme = _model.ColorScheme,
+                FontInfo = _model.FontInfo,
+                Opacity = _model.Opacity,
+                Bounds = new Rectangle(_model.Bounds.Location + new Size(24, 24), _model.Bounds.Size)
+            };
+            _notes.Add(copy);
+            NoteService.SaveNotes(_notes);
+            new NoteController(copy, _notes).Open();
         }
 
         private static ColorSchemeModel CreateColorScheme(int nColorScheme)

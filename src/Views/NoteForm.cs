@@ -58,6 +58,8 @@ namespace GooeyNotes.Views
             TextBox.Dock = DockStyle.Fill;
             TextBox.BorderStyle = BorderStyle.None;
             TextBox.AcceptsTab = true;
+            TextBox.ContextMenuStrip = new ContextMenuStrip();
+            TextBox.ContextMenuStrip.Items.Add("Duplicate", null, (sender, e) => CommandHandler?.OnDuplicate());
 
             Controls.Add(resizeBox);
             Controls.Add(TextBox);
