@@ -11,7 +11,7 @@ namespace GooeyNotes
     /// <summary>
     /// Joins one note's window to its model and to the collection of notes that is saved.
     /// </summary>
-    public class NoteController : INoteCommandHandler
+    public class NoteController : INoteCommandHandler, INoteStyleHandler
     {
         private readonly NoteModel _model;
         private readonly List<NoteModel> _notes;
@@ -41,6 +41,31 @@ namespace GooeyNotes
 
         public void OnShowStyleSettings()
         {
+            using (var styleForm = new StyleForm(_note.TextFont, _model.ColorScheme, _model.Opacity))
+            {
+                styleForm.StyleHandler = this;
+                styleForm.ShowDialog();
+            }
+            ConfigurationService.SaveConfiguration();
+            NoteService.SaveNotes(_notes);
+        }
+
+        public void OnOpacityChanged(double opacity)
+        {
+            _note.Opacity = opacity;
+            _model.Opacity = opacity;
+        }
+
+        public void OnFontChanged(Font font)
+        {
+            _note.TextFont = font;
+            _model.FontInfo = FontModel.FromFont(font);
+        }
+
+        public void OnColorSchemeChanged(int nColorScheme)
+        {
+            _model.ColorScheme = nColorScheme;
+            _note.ColorScheme = CreateColorScheme(nColorScheme);
         }
 
         public void OnModified()

@@ -60,6 +60,7 @@ namespace GooeyNotes.Views
             TextBox.AcceptsTab = true;
             TextBox.ContextMenuStrip = new ContextMenuStrip();
             TextBox.ContextMenuStrip.Items.Add("Duplicate", null, (sender, e) => CommandHandler?.OnDuplicate());
+            TextBox.ContextMenuStrip.Items.Add("Style…", null, (sender, e) => CommandHandler?.OnShowStyleSettings());
 
             Controls.Add(resizeBox);
             Controls.Add(TextBox);
