@@ -11,7 +11,7 @@ namespace GooeyNotes
     /// <summary>
     /// Joins one note's window to its model and to the collection of notes that is saved.
     /// </summary>
-    public class NoteController : INoteCommandHandler, INoteStyleHandler
+    public class NoteController : INoteCommandHandler, INoteStyleHandler, ITextTransformHandler
     {
         private readonly NoteModel _model;
         private readonly List<NoteModel> _notes;
@@ -29,6 +29,7 @@ namespace GooeyNotes
             note.Opacity = model.Opacity;
             note.ColorScheme = CreateColorScheme(model.ColorScheme);
             note.CommandHandler = this;
+            note.TextTransformHandler = this;
             note.FormClosed += Note_FormClosed;
             _note = note;
         }
@@ -102,6 +103,25 @@ namespace GooeyNotes
             _notes.Add(copy);
             NoteService.SaveNotes(_notes);
             new NoteController(copy, _notes).Open();
+        }
+
+        /// <summary>
+        /// Puts a tab at the start of each line that the selection touches, and selects those lines.
+        /// </summary>
+        public void TabSelection()
+        {
+            RichTextBox textBox = _note.TextBox;
+            string text = textBox.Text;
+            int start = textBox.SelectionStart == 0 ? 0 : text.LastIndexOf('\n', textBox.SelectionStart - 1) + 1;
+            int end = text.IndexOf('\n', textBox.SelectionStart + textBox.SelectionLength - 1);
+            if (end < 0)
+            {
+                end = text.Length;
+            }
+            string indented = "\t" + text.Substring(start, end - start).Replace("\n", "\n\t");
+            textBox.Select(start, end - start);
+            textBox.SelectedText = indented;
+            textBox.Select(start, indented.Length);
         }
 
         private static ColorSchemeModel CreateColorScheme(int nColorScheme)

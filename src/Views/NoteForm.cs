@@ -1,4 +1,5 @@
 using GooeyNotes.Models;
+using GooeyNotes.Services;
 using GooeyNotes.Views.Controls;
 using System;
 using System.Drawing;
@@ -17,6 +18,8 @@ namespace GooeyNotes.Views
         private ColorSchemeModel _colorScheme;
 
         public INoteCommandHandler CommandHandler { get; set; }
+
+        public ITextTransformHandler TextTransformHandler { get; set; }
 
         public RichTextBox TextBox { get; } = new RichTextBox();
 
@@ -66,6 +69,7 @@ namespace GooeyNotes.Views
             Controls.Add(TextBox);
             Controls.Add(_dragBar);
 
+            TextBox.KeyDown += TextBox_KeyDown;
             TextBox.TextChanged += Note_Modified;
             Move += Note_Modified;
             Resize += Note_Modified;
@@ -85,6 +89,16 @@ namespace GooeyNotes.Views
         public void DeleteNote()
         {
             CommandHandler?.OnDelete();
+        }
+
+        private void TextBox_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyData == Keys.Tab && TextBox.SelectionLength > 0
+                && ConfigurationService.IsFeatureEnabled(FeatureFlagName.USE_NOTE_UTILS))
+            {
+                TextTransformHandler?.TabSelection();
+                e.SuppressKeyPress = true;
+            }
         }
 
         private void Note_Modified(object sender, EventArgs e)

@@ -166,7 +166,10 @@ namespace GooeyNotes.Tests
             NoteService.SaveNotes(new List<NoteModel> { Note("a", 100), Note("b", 500) });
             Start();
 
-            User($"{MouseTo(Find<CloseBox>(Notes.Single(x => x.Left == 100)))} keydown shift sleep 0.1 click 1 sleep 0.1 keyup shift");
+            var other = Notes.Single(x => x.Left == 500);
+
+            // Shift is let go over the other note, so that Mono sees it go
+            User($"{MouseTo(Find<CloseBox>(Notes.Single(x => x.Left == 100)))} keydown shift sleep 0.1 click 1 sleep 0.1 {MouseTo(other)} keyup shift");
 
             Assert.Equal("b", Notes.Single().TextBox.Text);
             Assert.Equal("b", NoteService.LoadNotes().Single().Text);
