@@ -113,7 +113,8 @@ namespace GooeyNotes
             RichTextBox textBox = _note.TextBox;
             string text = textBox.Text;
             int start = textBox.SelectionStart == 0 ? 0 : text.LastIndexOf('\n', textBox.SelectionStart - 1) + 1;
-            int end = text.IndexOf('\n', textBox.SelectionStart + textBox.SelectionLength - 1);
+            // SelectedText, as Mono's SelectionLength counts each line break in it twice
+            int end = text.IndexOf('\n', textBox.SelectionStart + textBox.SelectedText.Length - 1);
             if (end < 0)
             {
                 end = text.Length;

@@ -1,5 +1,6 @@
 using GooeyNotes.Models;
 using GooeyNotes.Services;
+using GooeyNotes.Views;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -8,23 +9,36 @@ namespace GooeyNotes.Tests
 {
     public class NoteUtilsTests : NoteTestBase
     {
-        // Types three lines, selects from the middle of the first to the middle of the second, presses Tab
-        private static string TypeSelectAndTab()
+        private static void TurnNoteUtilsOn()
+        {
+            WriteXml(ConfigPath, new ConfigurationModel { FeatureFlags = new List<FeatureFlag> { new FeatureFlag { Name = "UseNoteUtils", Enabled = true } } });
+        }
+
+        private static NoteForm TypeThreeLines()
         {
             var note = Start().Single();
             User($"{MouseTo(note.TextBox)} click 1 type one");
             User("key Return type two");
             User("key Return type three");
-            User("key ctrl+Home Right keydown shift sleep 0.1 key Down sleep 0.1 keyup shift key Tab");
-            return note.TextBox.Text;
+            return note;
+        }
+
+        // Shift is held a while, so that Mono sees it with the keys
+        private static void Select(string keys)
+        {
+            User($"keydown shift sleep 0.1 key {keys} sleep 0.1 keyup shift");
         }
 
         [Fact]
         public void Tab_WithNoteUtilsOn_IndentsTheSelectedLines()
         {
-            WriteXml(ConfigPath, new ConfigurationModel { FeatureFlags = new List<FeatureFlag> { new FeatureFlag { Name = "UseNoteUtils", Enabled = true } } });
+            TurnNoteUtilsOn();
+            var note = TypeThreeLines();
 
-            Assert.Equal("\tone\n\ttwo\nthree", TypeSelectAndTab());
+            User("key ctrl+Home Right");
+            Select("Down");
+            User("key Tab");
+            Assert.Equal("\tone\n\ttwo\nthree", note.TextBox.Text);
 
             User("key Tab");
             Assert.Equal("\t\tone\n\t\ttwo\nthree", NoteService.LoadNotes().Single().Text);
@@ -33,11 +47,33 @@ namespace GooeyNotes.Tests
         [Fact]
         public void Tab_WithNoteUtilsOff_TypesOneTab()
         {
-            string text = TypeSelectAndTab();
+            var note = TypeThreeLines();
+
+            User("key ctrl+Home Right");
+            Select("Down");
+            User("key Tab");
 
             // Where the tab goes is the text box's: in place of the selection on Windows, at its end under Mono
-            Assert.Single(text.Where(x => x == '\t'));
-            Assert.StartsWith("o", text);
+            Assert.Single(note.TextBox.Text.Where(x => x == '\t'));
+            Assert.StartsWith("o", note.TextBox.Text);
+        }
+
+        [Fact]
+        public void Tab_IndentsOnlyTheLinesThatTheSelectionTouches()
+        {
+            TurnNoteUtilsOn();
+            var note = TypeThreeLines();
+
+            User("key ctrl+Home");
+            Select("Down"); // "one\n": it ends where "two" begins
+            User("key Tab");
+            Assert.Equal("\tone\ntwo\nthree", note.TextBox.Text);
+
+            User("key ctrl+End");
+            Select("Left Left"); // in the last line, which has no line break
+            User("key Tab");
+            Assert.Equal("\tone\ntwo\n\tthree", note.TextBox.Text);
+            Assert.Equal("\tthree", note.TextBox.SelectedText);
         }
     }
 }
