@@ -30,7 +30,12 @@ namespace GooeyNotes.Tests
 
         protected NoteTestBase()
         {
-            Directory.Delete(AppData, true);
+            // Never the user's own notes: the test command sets XDG_CONFIG_HOME to a fresh folder
+            Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME")), "XDG_CONFIG_HOME is not set");
+            if (Directory.Exists(ConfigurationService.AppDataPath))
+            {
+                Directory.Delete(ConfigurationService.AppDataPath, true);
+            }
             Directory.CreateDirectory(ConfigurationService.AppDataPath);
             ColorSchemeService.NoteColors.Clear();
             ColorSchemeService.NoteColors.AddRange(_defaultNoteColors);
