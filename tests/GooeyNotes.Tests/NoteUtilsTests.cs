@@ -54,7 +54,7 @@ namespace GooeyNotes.Tests
             User("key Tab");
 
             // Where the tab goes is the text box's: in place of the selection on Windows, at its end under Mono
-            Assert.Single(note.TextBox.Text.Where(x => x == '\t'));
+            Assert.Single(note.TextBox.Text, x => x == '\t');
             Assert.StartsWith("o", note.TextBox.Text);
         }
 
